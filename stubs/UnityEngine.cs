@@ -175,7 +175,7 @@ namespace UnityEngine
 		public static void Frame(float step = 0.1f)
 		{
 			Time.deltaTime = step;
-			Time.time += step;
+			Time.time = (float)Math.Round(Time.time + step, 5); // kept on the steps, with no drift from float sums
 			Input.down = Input.held.Except(Input.last).ToHashSet();
 			Input.last = Input.held.ToHashSet();
 			All<Animator>().ForEach(a => a.triggers.Clear());
