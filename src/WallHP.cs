@@ -26,9 +26,8 @@ public class WallHP : MonoBehaviour {
 	}
 	
 	public void takeDamage(int dmg){//take damage
-		// If the damage exactly equals the remaining health, the health reaches 0 but the wall
-		// survives until the next hit.
-		if(dmg> wallhealth){
+		// Damage that spends the remaining health, exactly or more, brings the wall down.
+		if(dmg>= wallhealth){
 			wallhealth = 0;//if it dies, no health
 			removewall();//remove the wall
 		} else {
