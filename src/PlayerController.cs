@@ -134,9 +134,9 @@ public class PlayerController : MonoBehaviour {
 				// after 8 toggles, an even number, so the sprite ends up visible. Invulnerability
 				// ends at 2.2 s, just before the flashing stops.
 				InvokeRepeating("doflash", .1f, .3f);//flash effect on player sprite
-				// CancelInvoke with no arguments stops every pending Invoke on this script,
-				// including queued meleeOff calls.
-				Invoke("CancelInvoke", 2.3f);
+				// stopFlash cancels the flashing alone, so queued meleeOff and toggleInvulnerable
+				// calls still run.
+				Invoke("stopFlash", 2.3f);
 				Invoke("toggleInvulnerable", 2.2f);
 				// Health is refilled in the same step that a life is spent, so the check above
 				// does not take a second life on the next physics step.
@@ -255,6 +255,10 @@ public class PlayerController : MonoBehaviour {
 	void doflash(){//flashes the player sprite
 		GetComponent<SpriteRenderer>().enabled = !GetComponent<SpriteRenderer>().enabled;
 
+	}
+
+	void stopFlash(){//ends the flash effect on the player sprite
+		CancelInvoke("doflash");
 	}
 	
 	/// <summary>

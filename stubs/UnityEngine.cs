@@ -82,7 +82,7 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.invokes.Add(new Engine.Pending { target = this, method = methodName, due = Time.time + time, repeat = repeatRate });
 
-		public void CancelInvoke() => Engine.invokes.RemoveAll(p => p.target == this);
+		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(p => p.target == this && p.method == methodName);
 
 		// Calls a method of this script by name, private ones too, as the engine calls Start, Update and Invokes.
 		public void SendMessage(string methodName, params object[] args) =>

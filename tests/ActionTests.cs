@@ -69,6 +69,12 @@ public class ActionTests
 		Assert.True(sprite.enabled);
 		demo.Step("hit 30");
 		Assert.Equal(70, demo.pc.getHealth());
+		demo.Step("hit 100");
+		for (int i = 0; i < 22; i++) demo.Step("");
+		demo.Step("hit 100"); // a life lost as the last one's flashing stops still ends 2.2 s later
+		for (int i = 0; i < 22; i++) demo.Step("");
+		demo.Step("hit 30");
+		Assert.Equal((0, 70), (demo.pc.lives, demo.pc.getHealth()));
 	}
 
 	[Fact]
