@@ -52,16 +52,16 @@ public class PlayerController : MonoBehaviour {
 			if(facing == 0){
 				// Each spawn point is pushed half a unit out from throwSpawn toward the facing
 				// side. Facing is always 0 to 3, so brick is set before the direction call below.
-				brick =(GameObject)Instantiate(thrownBrick, throwSpawn.position + new Vector3(0.0f,.5f,0.0f), throwSpawn.rotation);
+				brick =Instantiate(thrownBrick, throwSpawn.position + new Vector3(0.0f,.5f,0.0f), throwSpawn.rotation);
 			}else if(facing ==1)
 			{
-				brick =(GameObject)Instantiate(thrownBrick, throwSpawn.position + new Vector3(.5f,0.0f,0.0f), throwSpawn.rotation);
+				brick =Instantiate(thrownBrick, throwSpawn.position + new Vector3(.5f,0.0f,0.0f), throwSpawn.rotation);
 			}else if(facing ==2)
 			{
-				brick =(GameObject)Instantiate(thrownBrick, throwSpawn.position + new Vector3(0.0f,-.5f,0.0f), throwSpawn.rotation);
+				brick =Instantiate(thrownBrick, throwSpawn.position + new Vector3(0.0f,-.5f,0.0f), throwSpawn.rotation);
 			}else if(facing ==3)
 			{
-				brick =(GameObject)Instantiate(thrownBrick, throwSpawn.position + new Vector3(-.5f,0.0f,0.0f), throwSpawn.rotation);
+				brick =Instantiate(thrownBrick, throwSpawn.position + new Vector3(-.5f,0.0f,0.0f), throwSpawn.rotation);
 			}
 			if(facing == 0){
 				brick.GetComponent<BrickMover>().case0();//Gets the mover script from the new brick, and sets its direction
@@ -101,15 +101,15 @@ public class PlayerController : MonoBehaviour {
 		if (Input.GetButtonDown(Fire3) && bricks >= costofWall) {//spawn wall
 			GameObject wall=null;
 			if(facing == 0){
-				wall =(GameObject)Instantiate(Wall180, throwSpawn.position + new Vector3(0.0f,.3f,0.0f), throwSpawn.rotation);
+				wall =Instantiate(Wall180, throwSpawn.position + new Vector3(0.0f,.3f,0.0f), throwSpawn.rotation);
 			}else if(facing ==1){
-				wall =(GameObject)Instantiate(Wall180, throwSpawn.position + new Vector3(.3f,0.0f,0.0f), throwSpawn.rotation);
+				wall =Instantiate(Wall180, throwSpawn.position + new Vector3(.3f,0.0f,0.0f), throwSpawn.rotation);
 			}else if(facing ==2)
 			{
-				wall =(GameObject)Instantiate(Wall180, throwSpawn.position + new Vector3(0.0f,-.3f,0.0f), throwSpawn.rotation);
+				wall =Instantiate(Wall180, throwSpawn.position + new Vector3(0.0f,-.3f,0.0f), throwSpawn.rotation);
 			}else if(facing ==3)
 			{
-				wall =(GameObject)Instantiate(Wall180, throwSpawn.position + new Vector3(-.3f,0.0f,0.0f), throwSpawn.rotation);
+				wall =Instantiate(Wall180, throwSpawn.position + new Vector3(-.3f,0.0f,0.0f), throwSpawn.rotation);
 			}
 			// Facing 0 keeps the prefab's own rotation, so there is no call for it.
 			if(facing == 1){//facing north needs no rotation
